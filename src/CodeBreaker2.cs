@@ -1,0 +1,194 @@
+using System.Collections;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CodeBreaker2 : MonoBehaviour {
+
+    [SerializeField]
+    GameObject kotak;
+    [SerializeField]
+    GameObject[] clues;
+    [SerializeField]
+    GameObject clue;
+    [SerializeField]
+    Color[] color;
+
+    [SerializeField]
+    GameObject[] digit;
+
+    [SerializeField]
+    GameObject player;
+
+    [SerializeField]
+    GameObject[] locked;
+
+    [SerializeField]
+    GameObject pathBefore;
+
+    [SerializeField]
+    GameObject selider;
+
+    bool showed = false;
+
+    float time = 0;
+    bool timeTrig = false;
+
+    /// <summary>
+    /// Answer for the nine digits, each a colour index 0 to 2.
+    /// </summary>
+    int[]boolJawDigit = new int[]{1,1,2,0,2,2,0,1,2};
+
+    Coroutine activeCorotine;
+
+    int[] boolDigit = new int[9];
+    /// <summary>
+    /// Moves the player to the lock's checkpoint, restores the previous checkpoint's collider and
+    /// shows the clues collected so far.
+    /// </summary>
+    public void show() {
+        GameManager.currentCheckPoint = GameManager.catchedObject.GetComponent<PointerBehaviour>().pointerID;
+
+        print(GameManager.currentCheckPoint);
+
+        GameManager.catchedObject.GetComponent<BoxCollider>().enabled = false;
+
+        if (GameManager.lastCatchedObject != null) {
+            GameManager.lastCatchedObject.GetComponent<BoxCollider>().enabled = true;
+        }
+        GameManager.tempos = GameManager.catchedObject.transform.GetChild(0).position;
+
+        GameManager.isMove = true;
+
+        GameManager.lastCatchedObject = GameManager.catchedObject;
+
+        bool[] clue2Stat = Inventory.instance.clue2Stat;
+
+        int thresh = clue2Stat.Length;
+        // Assumes clues has at least as many entries as clue2Stat.
+        for (int i = 0; i < thresh; i++) {
+            clues[i].SetActive(clue2Stat[i]);
+        }
+
+        thresh = digit.Length;
+
+        for (int i = 0; i < thresh; i++) {
+            digit[i].GetComponent<Collider>().enabled = true;
+        }
+        
+        showed = true;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Leaving the "Lemari" checkpoint hides the clues again.
+        if (showed && GameManager.currentCheckPoint != "Lemari") {
+            int thresh1 = clues.Length;
+
+            for (int i = 0; i < thresh1; i++) {
+                clues[i].SetActive(false);
+            }
+            showed = false;
+        }
+
+        if (timeTrig) {
+            selider.SetActive(true);
+
+            time += Time.deltaTime;
+        }
+
+        // The slider shows seconds since the last colour step; reset each second by the hold loop.
+        selider.GetComponent<Slider>().value = time;
+    }
+
+    public void click(int i) {
+
+        // Starts the hold loop; stopClick must follow, since only the latest coroutine handle is
+        // kept.
+        activeCorotine = StartCoroutine(clicking(i));
+    }
+
+    public void stopClick() {
+        timeTrig = false;
+
+        selider.SetActive(false);
+
+        StopCoroutine(activeCorotine);
+        check();
+    }
+
+    IEnumerator clicking(int i) {
+        // After a half-second hold the digit cycles one colour per second: 0, 1, 2, 0.
+        yield return new WaitForSeconds(0.5f);
+        while (true) {
+            boolDigit[i] =(boolDigit[i]+1) % 3;
+            digit[i].GetComponent<Renderer>().material.color = color[boolDigit[i]];
+            timeTrig = true;
+            SfxManager.PlaySfxS(6);
+            yield return new WaitForSeconds(1f);
+            time = 0;
+        }
+    }
+
+    void check() {
+        
+        int thresh = boolDigit.Length;
+        for (int i = 0; i < thresh; i++) {
+            // Stops at the first mismatch; all nine must match to open the box.
+            if (boolDigit[i]!=boolJawDigit[i]) {
+                print("masih salah-"+boolDigit[i]+"-"+boolJawDigit[i]+"-"+i);
+                return;
+            }
+        }
+
+        kotak.transform.DOLocalMoveX(-3.386f, 2).OnComplete(selesaiBukaLemari);
+
+        SfxManager.PlaySfxS(8);
+
+        kotak.GetComponent<Collider>().enabled = false;
+
+        thresh = clues.Length;
+
+        for (int i=0;i<thresh;i++) {
+            clues[i].SetActive(false);
+        }
+
+        locked[0].SetActive(true);
+        locked[1].SetActive(false);
+    }
+
+    void selesaiBukaLemari() {
+        kotak.GetComponent<TextBehaviour>().enabled = false;
+
+        // After opening, the player is sent back to the previous path point, repeating show's
+        // checkpoint handover.
+        GameManager.catchedObject = pathBefore;
+
+        GameManager.currentCheckPoint = GameManager.catchedObject.GetComponent<PointerBehaviour>().pointerID;
+
+        print(GameManager.currentCheckPoint);
+
+        GameManager.catchedObject.GetComponent<BoxCollider>().enabled = false;
+
+        if (GameManager.lastCatchedObject != null) {
+            GameManager.lastCatchedObject.GetComponent<BoxCollider>().enabled = true;
+        }
+        GameManager.tempos = GameManager.catchedObject.transform.GetChild(0).position;
+
+        GameManager.isMove = true;
+
+        GameManager.lastCatchedObject = GameManager.catchedObject;
+
+        clue.GetComponent<Collider>().enabled = true;
+    }
+
+    public void ambilClue() {
+        clue.transform.DOMove(player.transform.position, 1.0f).OnComplete(selesaiAmbil);
+    }
+
+    void selesaiAmbil() {
+        clue.gameObject.SetActive(false);
+        Inventory.instance.dapatClue1(0);
+    }
+}
