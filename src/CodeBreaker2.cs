@@ -47,6 +47,8 @@ public class CodeBreaker2 : MonoBehaviour {
     /// shows the clues collected so far.
     /// </summary>
     public void show() {
+        GameManager.lastCheckPoint = GameManager.currentCheckPoint;
+
         GameManager.currentCheckPoint = GameManager.catchedObject.GetComponent<PointerBehaviour>().pointerID;
 
         print(GameManager.currentCheckPoint);
@@ -164,6 +166,8 @@ public class CodeBreaker2 : MonoBehaviour {
         // After opening, the player is sent back to the previous path point, repeating show's
         // checkpoint handover.
         GameManager.catchedObject = pathBefore;
+
+        GameManager.lastCheckPoint = GameManager.currentCheckPoint;
 
         GameManager.currentCheckPoint = GameManager.catchedObject.GetComponent<PointerBehaviour>().pointerID;
 

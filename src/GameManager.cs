@@ -13,6 +13,7 @@ public class GameManager : MonoBehaviour
     public static float time;
     public static GameObject catchedObject;
     public static string currentCheckPoint;
+    public static string lastCheckPoint;
 
     public GameObject inventoryPanel;
     public GameObject iputCodePanel;
@@ -83,6 +84,7 @@ public class GameManager : MonoBehaviour
             }
             else if (catchedObject.tag == "point")
             {
+                lastCheckPoint = currentCheckPoint;
                 currentCheckPoint= catchedObject.GetComponent<PointerBehaviour>().pointerID;
                 // Turns off the chosen point's collider so it cannot be picked again while the
                 // player stands there, and turns the previous one back on. The walk target is the
@@ -103,9 +105,9 @@ public class GameManager : MonoBehaviour
         if (isMove && player.transform.position!=tempos)
         {
             float speed = 2f;
-            // lastCatchedObject is set together with isMove, so it is not null here. Moves to or
-            // from "kursi" run at 5 units/s instead of 2.
-            if (currentCheckPoint=="kursi"||lastCatchedObject.GetComponent<PointerBehaviour>().pointerID =="kursi")
+            // Moves to or from "kursi" run at 5 units/s instead of 2; lastCheckPoint is where the walk
+            // began.
+            if (currentCheckPoint=="kursi"||lastCheckPoint =="kursi")
             {
                 speed = 5f;
             }
