@@ -9,16 +9,14 @@ namespace DG.Tweening
 
     public class Tweener
     {
-        readonly Transform target;
         readonly float duration;
         readonly Action<float> set;
         float elapsed;
         TweenCallback onComplete;
 
         /// <summary>set takes the share of the way done, 0 to 1, and must give the end value at 1.</summary>
-        internal Tweener(Transform target, float duration, Action<float> set)
+        internal Tweener(float duration, Action<float> set)
         {
-            this.target = target;
             this.duration = duration;
             this.set = set;
             Engine.tweens.Add(this);
@@ -46,13 +44,13 @@ namespace DG.Tweening
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 from = target.position;
-            return new Tweener(target, duration, done => target.position = done == 1 ? endValue : from + (endValue - from) * done);
+            return new Tweener(duration, done => target.position = done == 1 ? endValue : from + (endValue - from) * done);
         }
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
             float from = target.localPosition.x;
-            return new Tweener(target, duration, done => target.localPosition.x = done == 1 ? endValue : from + (endValue - from) * done);
+            return new Tweener(duration, done => target.localPosition.x = done == 1 ? endValue : from + (endValue - from) * done);
         }
     }
 }
