@@ -74,8 +74,9 @@ public class CodeBreaker2 : MonoBehaviour {
 
         thresh = digit.Length;
 
+        // The digits answer only while the box is still locked.
         for (int i = 0; i < thresh; i++) {
-            digit[i].GetComponent<Collider>().enabled = true;
+            digit[i].GetComponent<Collider>().enabled = kotak.GetComponent<Collider>().enabled;
         }
         
         showed = true;
@@ -100,7 +101,8 @@ public class CodeBreaker2 : MonoBehaviour {
             time += Time.deltaTime;
         }
 
-        // The slider shows seconds since the last colour step; reset each second by the hold loop.
+        // The slider shows seconds since the last colour step; reset each second by the hold loop
+        // and on release.
         selider.GetComponent<Slider>().value = time;
     }
 
@@ -113,6 +115,7 @@ public class CodeBreaker2 : MonoBehaviour {
 
     public void stopClick() {
         timeTrig = false;
+        time = 0;
 
         selider.SetActive(false);
 
@@ -154,6 +157,12 @@ public class CodeBreaker2 : MonoBehaviour {
 
         for (int i=0;i<thresh;i++) {
             clues[i].SetActive(false);
+        }
+
+        thresh = digit.Length;
+
+        for (int i=0;i<thresh;i++) {
+            digit[i].GetComponent<Collider>().enabled = false;
         }
 
         locked[0].SetActive(true);

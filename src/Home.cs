@@ -69,6 +69,7 @@ public class Home : MonoBehaviour {
     /// </summary>
     IEnumerator fade()
     {
+        tapped = true;
         group[1].SetActive(true);
         float count = 1;
         while (count > 0.0f)
@@ -101,6 +102,5 @@ public class Home : MonoBehaviour {
             group[1].transform.GetChild(i).GetComponent<SpriteRenderer>().color = color;
         }
         group[0].SetActive(false);
-        tapped = true;
     }
 }

@@ -40,7 +40,9 @@ public class TextBehaviour : MonoBehaviour {
     }
 
     public void activeText() {
-        // Stops a running fade so fade-in and fade-out never fight over alpha.
+        // Stops a running fade and a pending auto-hide, so fade-in and fade-out never fight over
+        // alpha.
+        CancelInvoke("deactive");
         if (activeCoro != null) {
             StopCoroutine(activeCoro);
         }

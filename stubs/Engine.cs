@@ -187,6 +187,8 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Engine.now + time));
 
+        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
+
         public static void print(object message) => Console.WriteLine(message);
     }
 

@@ -209,6 +209,13 @@ public class JobTests
         Assert.Equal("jalan", GameManager.currentCheckPoint);
         Run("wait 2", "gaze clue", "wait 2.6");
         Assert.True(Inventory.instance.clue1Stat[0]);
+        // Once open, a glance at a digit, from anywhere, does not open the box again.
+        foreach (string point in new[] { "kamar", "Lemari" })
+        {
+            Walk(point);
+            Run("gaze digit 0", "hold", "release", "wait 2.1");
+            AssertAt(point);
+        }
     }
 
     [Fact]
