@@ -39,6 +39,13 @@ public class JobTests
 
     static void AssertAt(string point) => Assert.Equal(Find("berdiri " + point).transform.position, Find("Player").transform.position);
 
+    static void AssertSfx(string clip)
+    {
+        AudioSource sfx = Find("Sfx").GetComponent<AudioSource>();
+        Assert.Equal(clip, sfx.clip.name);
+        Assert.True(sfx.isPlaying);
+    }
+
     static float Loading => Find("Loading").GetComponent<Slider>().value;
 
     static bool VR => Find("Player").GetComponent<Cardboard>().VRModeEnabled;
@@ -156,9 +163,7 @@ public class JobTests
         Run("gaze saklar", "wait 1.6");
         Assert.False(Find("kipas").GetComponent<Animator>().enabled);
         Assert.False(Find("kipas").GetComponent<AudioSource>().isPlaying);
-        AudioSource sfx = Find("Sfx").GetComponent<AudioSource>();
-        Assert.Equal("sfx5", sfx.clip.name);
-        Assert.True(sfx.isPlaying);
+        AssertSfx("sfx5");
     }
 
     [Fact]
@@ -242,9 +247,7 @@ public class JobTests
         Assert.True(VR);
         Run("gaze Ganti Mode", "tap");
         Assert.False(VR);
-        AudioSource sfx = Find("Sfx").GetComponent<AudioSource>();
-        Assert.Equal("sfx0", sfx.clip.name);
-        Assert.True(sfx.isPlaying);
+        AssertSfx("sfx0");
     }
 
     [Fact]
