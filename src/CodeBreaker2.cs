@@ -66,16 +66,13 @@ public class CodeBreaker2 : MonoBehaviour {
 
         bool[] clue2Stat = Inventory.instance.clue2Stat;
 
-        int thresh = clue2Stat.Length;
         // Assumes clues has at least as many entries as clue2Stat.
-        for (int i = 0; i < thresh; i++) {
+        for (int i = 0; i < clue2Stat.Length; i++) {
             clues[i].SetActive(clue2Stat[i]);
         }
 
-        thresh = digit.Length;
-
         // The digits answer only while the box is still locked.
-        for (int i = 0; i < thresh; i++) {
+        for (int i = 0; i < digit.Length; i++) {
             digit[i].GetComponent<Collider>().enabled = kotak.GetComponent<Collider>().enabled;
         }
         
@@ -87,9 +84,7 @@ public class CodeBreaker2 : MonoBehaviour {
     {
         // Leaving the "Lemari" checkpoint hides the clues again.
         if (showed && GameManager.currentCheckPoint != "Lemari") {
-            int thresh1 = clues.Length;
-
-            for (int i = 0; i < thresh1; i++) {
+            for (int i = 0; i < clues.Length; i++) {
                 clues[i].SetActive(false);
             }
             showed = false;
@@ -138,8 +133,7 @@ public class CodeBreaker2 : MonoBehaviour {
 
     void check() {
         
-        int thresh = boolDigit.Length;
-        for (int i = 0; i < thresh; i++) {
+        for (int i = 0; i < boolDigit.Length; i++) {
             // Stops at the first mismatch; all nine must match to open the box.
             if (boolDigit[i]!=boolJawDigit[i]) {
                 print("masih salah-"+boolDigit[i]+"-"+boolJawDigit[i]+"-"+i);
@@ -153,15 +147,11 @@ public class CodeBreaker2 : MonoBehaviour {
 
         kotak.GetComponent<Collider>().enabled = false;
 
-        thresh = clues.Length;
-
-        for (int i=0;i<thresh;i++) {
+        for (int i=0;i<clues.Length;i++) {
             clues[i].SetActive(false);
         }
 
-        thresh = digit.Length;
-
-        for (int i=0;i<thresh;i++) {
+        for (int i=0;i<digit.Length;i++) {
             digit[i].GetComponent<Collider>().enabled = false;
         }
 

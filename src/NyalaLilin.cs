@@ -104,11 +104,9 @@ public class NyalaLilin : MonoBehaviour {
 
     void selesaiAmbilKertas() {
 
-        bool dapatClue;
-
         // Above 0.9 alpha means the paper was burned, so picking it up again yields the clue
         // instead of the item.
-        dapatClue = kertas.transform.GetChild(0).GetComponent<Renderer>().material.color.a > 0.9f;
+        bool dapatClue = kertas.transform.GetChild(0).GetComponent<Renderer>().material.color.a > 0.9f;
 
         if (dapatClue) {
             Inventory.instance.dapatClue2(2);
