@@ -37,11 +37,11 @@ public class CodeBreaker2 : MonoBehaviour {
     /// <summary>
     /// Answer for the nine digits, each a colour index 0 to 2.
     /// </summary>
-    int[]boolJawDigit = new int[]{1,1,2,0,2,2,0,1,2};
+    int[]answerColor = new int[]{1,1,2,0,2,2,0,1,2};
 
     Coroutine activeCorotine;
 
-    int[] boolDigit = new int[9];
+    int[] digitColor = new int[9];
     /// <summary>
     /// Moves the player to the lock's checkpoint, restores the previous checkpoint's collider and
     /// shows the clues collected so far.
@@ -122,8 +122,8 @@ public class CodeBreaker2 : MonoBehaviour {
         // After a half-second hold the digit cycles one colour per second: 0, 1, 2, 0.
         yield return new WaitForSeconds(0.5f);
         while (true) {
-            boolDigit[i] =(boolDigit[i]+1) % 3;
-            digit[i].GetComponent<Renderer>().material.color = color[boolDigit[i]];
+            digitColor[i] =(digitColor[i]+1) % 3;
+            digit[i].GetComponent<Renderer>().material.color = color[digitColor[i]];
             timeTrig = true;
             SfxManager.PlaySfxS(6);
             yield return new WaitForSeconds(1f);
@@ -133,10 +133,10 @@ public class CodeBreaker2 : MonoBehaviour {
 
     void check() {
         
-        for (int i = 0; i < boolDigit.Length; i++) {
+        for (int i = 0; i < digitColor.Length; i++) {
             // Stops at the first mismatch; all nine must match to open the box.
-            if (boolDigit[i]!=boolJawDigit[i]) {
-                print("masih salah-"+boolDigit[i]+"-"+boolJawDigit[i]+"-"+i);
+            if (digitColor[i]!=answerColor[i]) {
+                print("masih salah-"+digitColor[i]+"-"+answerColor[i]+"-"+i);
                 return;
             }
         }

@@ -65,9 +65,9 @@ public class NyalaLilin : MonoBehaviour {
 
         // Places the choice panel two units in front of the player's first child, usually the
         // camera.
-        Vector3 positon = player.transform.GetChild(0).position + player.transform.GetChild(0).forward * 2;
+        Vector3 position = player.transform.GetChild(0).position + player.transform.GetChild(0).forward * 2;
 
-        pilihan.transform.position = positon;
+        pilihan.transform.position = position;
 
         pilihan.transform.LookAt(player.transform);
 
@@ -86,8 +86,8 @@ public class NyalaLilin : MonoBehaviour {
 
     public void nyala() {
         // Slot 2 holds the matches; lighting only works in the "kamar" checkpoint.
-        bool currentState = Inventory.instance.inventStat[2] && GameManager.currentCheckPoint == "kamar";
-        if (currentState) {
+        bool canLight = Inventory.instance.inventStat[2] && GameManager.currentCheckPoint == "kamar";
+        if (canLight) {
             lilin.GetComponent<TextBehaviour>().enabled = false;
 
             api.SetActive(true);
@@ -124,10 +124,10 @@ public class NyalaLilin : MonoBehaviour {
 
     public void bakarKertas() {
         // Needs the paper in slot 3, a lit candle and the "kamar" checkpoint.
-        bool currentState = Inventory.instance.inventStat[3] && api.activeSelf &&
-                            GameManager.currentCheckPoint == "kamar";
+        bool canBurn = Inventory.instance.inventStat[3] && api.activeSelf &&
+                       GameManager.currentCheckPoint == "kamar";
         
-        if (currentState) {
+        if (canBurn) {
 
             Inventory.instance.pakai(3);
 

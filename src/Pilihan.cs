@@ -12,11 +12,10 @@ public class Pilihan : MonoBehaviour {
     {
         Vector3 currentPosition = Camera.main.WorldToViewportPoint(transform.position);
 
-        // True when the panel is off screen, not in view; it hides itself once the player looks
-        // away.
-        bool checkInView = currentPosition.x < 0 || currentPosition.x > 1 || currentPosition.y < 0 || currentPosition.y > 1;
+        // True when the panel is off screen; it hides itself once the player looks away.
+        bool outOfView = currentPosition.x < 0 || currentPosition.x > 1 || currentPosition.y < 0 || currentPosition.y > 1;
 
-        if (checkInView) {
+        if (outOfView) {
             gameObject.SetActive(false);
         }
     }
