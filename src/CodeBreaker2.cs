@@ -191,7 +191,7 @@ public class CodeBreaker2 : MonoBehaviour {
     }
 
     void selesaiAmbil() {
-        clue.gameObject.SetActive(false);
+        clue.SetActive(false);
         Inventory.instance.dapatClue1(0);
     }
 }

@@ -207,7 +207,7 @@ public class GameManager : MonoBehaviour
     }
     void selesaiAmbil(GameObject inv)
     {
-        inv.gameObject.SetActive(false);
+        inv.SetActive(false);
     }
 
     public void SetVRCamera(Toggle togel)

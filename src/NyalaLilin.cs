@@ -65,11 +65,11 @@ public class NyalaLilin : MonoBehaviour {
 
         // Places the choice panel two units in front of the player's first child, usually the
         // camera.
-        Vector3 position = player.transform.GetChild(0).position + player.transform.GetChild(0).forward * 2;
+        Vector3 position = player.GetChild(0).position + player.GetChild(0).forward * 2;
 
         pilihan.transform.position = position;
 
-        pilihan.transform.LookAt(player.transform);
+        pilihan.transform.LookAt(player);
 
         // LookAt points the forward axis at the player; the half turn makes the panel face the
         // player.
