@@ -4,10 +4,10 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Drives the game through example/'s levels and commands, as a player would: one test a job of
-/// the design's list, then the rules those jobs rest on.
+/// Drives the game through example/'s levels and commands, as a player would: one test for each
+/// thing the player does, then the rules those rest on.
 /// </summary>
-public class JobTests
+public class GameTests
 {
     /// <summary>Clears the statics that outlive a level load, sets the chosen mode and loads level.</summary>
     static void Start(int level, bool? vr)
@@ -51,7 +51,7 @@ public class JobTests
     static bool VR => Find("Player").GetComponent<Cardboard>().VRModeEnabled;
 
     [Fact]
-    public void Job1_SplashFadesTheLogosThenLoadsTheRoom()
+    public void SplashFadesTheLogosThenLoadsTheRoom()
     {
         Start(0, null);
         Run("wait 1");
@@ -62,7 +62,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job2_TitleChoiceSetsTheModeOpensTheEyesAndShowsTheOpeningText()
+    public void TitleChoiceSetsTheModeOpensTheEyesAndShowsTheOpeningText()
     {
         Start(1, null);
         Run("tap", "tap VR");
@@ -82,7 +82,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job3_ReplaySkipsTheChoiceAndKeluarClearsIt()
+    public void ReplaySkipsTheChoiceAndKeluarClearsIt()
     {
         Start(1, true);
         Run("wait 2.2");
@@ -98,7 +98,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job4_AGazeFillsTheBarThenWalksThePlayerToTheCheckpoint()
+    public void AGazeFillsTheBarThenWalksThePlayerToTheCheckpoint()
     {
         InRoom();
         Run("gaze titik kamar", "wait 0.74");
@@ -115,7 +115,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job5_ItemsFlyToThePlayerHideAndFillTheirSlots()
+    public void ItemsFlyToThePlayerHideAndFillTheirSlots()
     {
         InRoom();
         Walk("kursi");
@@ -131,7 +131,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job6_PetiShowsTheItemsHeldBrankasTheCodeAndPanelsHideWhenLookedAway()
+    public void PetiShowsTheItemsHeldBrankasTheCodeAndPanelsHideWhenLookedAway()
     {
         InRoom();
         Walk("pintu");
@@ -146,7 +146,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job7_ThePaintingSlidesOpenAndShutAndTheSwitchTurnsTheFan()
+    public void ThePaintingSlidesOpenAndShutAndTheSwitchTurnsTheFan()
     {
         InRoom();
         Walk("lukisan");
@@ -167,7 +167,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job8_TheMatchesLightTheCandleThatBurnsThePaperToItsClue()
+    public void TheMatchesLightTheCandleThatBurnsThePaperToItsClue()
     {
         InRoom();
         Walk("kamar");
@@ -191,7 +191,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job9_TheColourLockOpensOnlyOnTheRightCodeThenTheClueCanBeTaken()
+    public void TheColourLockOpensOnlyOnTheRightCodeThenTheClueCanBeTaken()
     {
         InRoom();
         Inventory.instance.dapatClue2(2);
@@ -224,7 +224,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_CreditsTakeTheModeStopTheRollAndATwoSecondGazeClicks()
+    public void CreditsTakeTheModeStopTheRollAndATwoSecondGazeClicks()
     {
         Start(2, true);
         Assert.True(VR);
@@ -240,7 +240,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_TheVRSwitchesAndTheirSound()
+    public void TheVRSwitchesAndTheirSound()
     {
         InRoom();
         Run("gaze Mode VR", "tap");
